@@ -451,7 +451,7 @@ namespace WindowsApplication3
 					// number.
 					if (this.Panel1.Controls[intcount].Name == "txtdynamic_" + intcount + "_mycntrl")
 					{
-						if (Convert.ToInt32(this.Txtdynamic.Text) > 0)
+						if (Convert.ToInt32(this.Panel1.Controls[intcount].Text) > 0)
 						{
 							txtvalue = txtvalue + Convert.ToInt32(this.Panel1.Controls[intcount].Text);
 						}
