@@ -67,11 +67,33 @@ namespace WindowsApplication3.Tests
 			return said;
 		}
 
+		private static string NewFolder(string content, params string[] files)
+		{
+			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Directory.CreateDirectory(dir);
+			foreach (string file in files)
+			{
+				File.WriteAllText(Path.Combine(dir, file), content + file);
+			}
+			return dir;
+		}
+
 		private static Form1 Open()
 		{
 			Form1 form = new Form1();
 			form.Show();
 			return form;
+		}
+
+		/// <summary>The button of row n in Panel1, or the replacement box of row n in Panel2.</summary>
+		private static Control Row(Control panel, int n)
+		{
+			return panel.Controls.Cast<Control>().Single(c => (string)c.Tag == n.ToString());
+		}
+
+		private static string FileName(Form1 form, int n)
+		{
+			return Row(form.Panel1, n).Text.Substring((n + ") ").Length);
 		}
 
 		[Fact]
@@ -116,6 +138,99 @@ namespace WindowsApplication3.Tests
 				form.Panel1.Controls[0].Text = "";
 				string notANumber = Assert.Throws<FormatException>(() => Convert.ToInt32("")).Message;
 				Assert.Equal(new[] { notANumber }, Answer(form, () => form.GetValues(), "OK"));
+			}
+		}
+
+		[Fact]
+		public void StepOneListsEveryFileOfTheChosenFolder()
+		{
+			string dir = NewFolder("old ", "a.txt", "b.dat", "noext");
+			string other = NewFolder("old ", "c.txt");
+			using (Form1 form = Open())
+			{
+				// Cancel before any folder was chosen: the empty path is reported and nothing listed.
+				string badPath = Assert.Throws<ArgumentException>(() => new DirectoryInfo("")).Message;
+				Assert.Equal(new[] { badPath }, Answer(form, () => form.Button1.PerformClick(), "Cancel"));
+				Assert.Empty(form.Panel1.Controls);
+
+				Assert.StartsWith("All changes will be lost", Answer(form, () => form.Button1.PerformClick(), "Yes", dir).Single());
+				Assert.Equal(dir, form.lblFolder.Text);
+				Assert.Equal(6, form.Panel1.Controls.Count);
+				Assert.Equal(3, form.Panel2.Controls.Count);
+				for (int n = 1; n <= 3; n++)
+				{
+					string path = Path.Combine(dir, FileName(form, n));
+					Assert.Equal(path, form.Panel1.Controls[form.Panel1.Controls.IndexOf(Row(form.Panel1, n)) - 1].Text);
+					Assert.Equal(path, Row(form.Panel2, n).Text);
+				}
+				Assert.Equal(new[] { "a.txt", "b.dat", "noext" }, new[] { 1, 2, 3 }.Select(n => FileName(form, n)).OrderBy(name => name));
+
+				Answer(form, () => form.Button1.PerformClick(), "No");
+				Assert.Equal(6, form.Panel1.Controls.Count);
+				Assert.Equal(dir, form.lblFolder.Text);
+
+				Answer(form, () => form.Button1.PerformClick(), "Yes", other);
+				Assert.Equal(other, form.lblFolder.Text);
+				Assert.Equal(2, form.Panel1.Controls.Count);
+				Assert.Equal("1) c.txt", Row(form.Panel1, 1).Text);
+				Assert.Equal(Path.Combine(other, "c.txt"), Row(form.Panel2, 1).Text);
+			}
+		}
+
+		[Fact]
+		public void ARowButtonChoosesTheReplacementOfItsRow()
+		{
+			string dir = NewFolder("old ", "a.txt", "b.txt", "c.txt");
+			string replacement = Path.Combine(NewFolder("new ", "r.txt"), "r.txt");
+			using (Form1 form = Open())
+			{
+				Answer(form, () => form.Button1.PerformClick(), dir);
+				Answer(form, () => ((Button)Row(form.Panel1, 2)).PerformClick(), replacement);
+				Assert.Equal(replacement, Row(form.Panel2, 2).Text);
+				Assert.Equal(Color.Gray, Row(form.Panel2, 2).BackColor);
+				foreach (int n in new[] { 1, 3 })
+				{
+					Assert.Equal(Path.Combine(dir, FileName(form, n)), Row(form.Panel2, n).Text);
+					Assert.Equal(Color.Black, Row(form.Panel2, n).BackColor);
+				}
+			}
+		}
+
+		[Fact]
+		public void StepTwoCopiesEachReplacementOverItsOriginal()
+		{
+			string dir = NewFolder("old ", "a.txt", "b.txt", "c.txt");
+			string replacements = NewFolder("new ", "a.txt", "b.txt", "c.txt");
+			using (Form1 form = Open())
+			{
+				Answer(form, () => form.Button1.PerformClick(), dir);
+				Action<int> choose = n => Answer(form, () => ((Button)Row(form.Panel1, n)).PerformClick(), Path.Combine(replacements, FileName(form, n)));
+				Func<int, string> content = n => File.ReadAllText(Path.Combine(dir, FileName(form, n)));
+
+				// Row 2 is left unchanged: its copy onto itself fails, and row 3 is not reached.
+				choose(1);
+				choose(3);
+				List<string> said = Answer(form, () => form.Button3.PerformClick(), "Yes", "OK", "OK");
+				Assert.Equal(3, said.Count);
+				Assert.Equal("1 files exchanged", said[2]);
+				Assert.Equal("new " + FileName(form, 1), content(1));
+				Assert.Equal("old " + FileName(form, 3), content(3));
+
+				choose(2);
+				Assert.StartsWith("THIS PROCESS IS NOT REVERSIBLE", Answer(form, () => form.Button3.PerformClick(), "No").Single());
+				Assert.Equal("old " + FileName(form, 3), content(3));
+
+				Assert.Equal("3 files exchanged", Answer(form, () => form.Button3.PerformClick(), "Yes", "OK")[1]);
+				Assert.All(new[] { 1, 2, 3 }, n => Assert.Equal("new " + FileName(form, n), content(n)));
+			}
+		}
+
+		[Fact]
+		public void QuestionMarkShowsHowToUseTheTool()
+		{
+			using (Form1 form = Open())
+			{
+				Assert.StartsWith("How to use this tool", Answer(form, () => form.Button4.PerformClick(), "OK").Single());
 			}
 		}
 	}
