@@ -535,8 +535,8 @@ namespace WindowsApplication3
 						// across the two panels, so lookups use the tags instead.
 						this.txtBoxReplace.Name = "txtdynamic_" + inttxtcnt + "_mycntrl";
 						this.txtBoxReplace.Width = (int)Math.Round(this.Width / (double)2);
-						// The replacement starts as the original path, so copying an unchanged row
-						// writes the file over itself.
+						// The replacement starts as the original path, so Step 2 skips an unchanged
+						// row.
 						this.txtBoxReplace.Text = eFile.FullName;
 						this.txtBoxReplace.BackColor = System.Drawing.Color.Black;
 						this.txtBoxReplace.ForeColor = System.Drawing.Color.White;
@@ -613,6 +613,7 @@ namespace WindowsApplication3
 		{
 			int i = 0;
 			int ii = 0;
+			int exchanged = 0;
 			MsgBoxResult response;
 			// Both counters are 1-based to match the numbering GetFiles gives each row.
 			i = 1;
@@ -662,10 +663,15 @@ namespace WindowsApplication3
 							{
 								foreach (Control cTxtboxes in c.Controls)
 								{
-									// The overwrite flag replaces each original in place. The
-									// first failing copy ends the whole loop, so later pairs are
-									// left untouched.
-									File.Copy(cTxtboxes.Text.ToString(), arrFiles[ii], true);
+									// The overwrite flag replaces each original in place. An
+									// unchanged row still holds its original path and is skipped,
+									// as a file cannot be copied onto itself. The first failing
+									// copy ends the whole loop, so later pairs are left untouched.
+									if (cTxtboxes.Text.ToString() != arrFiles[ii])
+									{
+										File.Copy(cTxtboxes.Text.ToString(), arrFiles[ii], true);
+										exchanged = exchanged + 1;
+									}
 									ii = ii + 1;
 								}
 							}
@@ -680,9 +686,9 @@ namespace WindowsApplication3
 				{
 					Interaction.MsgBox(ex.Message + "\r\n" + "Please make sure you have changed each file", MsgBoxStyle.Critical, "File error");
 				}
-				// ii starts at 1 and is bumped only after a successful copy, so ii - 1 is the
-				// number of files actually copied, even after an error.
-				Interaction.MsgBox((ii - 1) + " files exchanged", MsgBoxStyle.Information, "Mod complete");
+				// exchanged is bumped only after a successful copy, so it is the number of files
+				// actually copied, even after an error.
+				Interaction.MsgBox(exchanged + " files exchanged", MsgBoxStyle.Information, "Mod complete");
 			}
 		}
 

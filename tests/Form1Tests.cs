@@ -207,18 +207,17 @@ namespace WindowsApplication3.Tests
 				Action<int> choose = n => Answer(form, () => ((Button)Row(form.Panel1, n)).PerformClick(), Path.Combine(replacements, FileName(form, n)));
 				Func<int, string> content = n => File.ReadAllText(Path.Combine(dir, FileName(form, n)));
 
-				// Row 2 is left unchanged: its copy onto itself fails, and row 3 is not reached.
+				// Row 2 is left unchanged: it is skipped, and row 3 is still copied.
 				choose(1);
 				choose(3);
-				List<string> said = Answer(form, () => form.Button3.PerformClick(), "Yes", "OK", "OK");
-				Assert.Equal(3, said.Count);
-				Assert.Equal("1 files exchanged", said[2]);
+				Assert.Equal("2 files exchanged", Answer(form, () => form.Button3.PerformClick(), "Yes", "OK")[1]);
 				Assert.Equal("new " + FileName(form, 1), content(1));
-				Assert.Equal("old " + FileName(form, 3), content(3));
+				Assert.Equal("old " + FileName(form, 2), content(2));
+				Assert.Equal("new " + FileName(form, 3), content(3));
 
 				choose(2);
 				Assert.StartsWith("THIS PROCESS IS NOT REVERSIBLE", Answer(form, () => form.Button3.PerformClick(), "No").Single());
-				Assert.Equal("old " + FileName(form, 3), content(3));
+				Assert.Equal("old " + FileName(form, 2), content(2));
 
 				Assert.Equal("3 files exchanged", Answer(form, () => form.Button3.PerformClick(), "Yes", "OK")[1]);
 				Assert.All(new[] { 1, 2, 3 }, n => Assert.Equal("new " + FileName(form, n), content(n)));
