@@ -580,7 +580,11 @@ namespace WindowsApplication3
 
 		private void ClickButton(object sender, System.EventArgs e)
 		{
-			this.OpenFileDialog1.ShowDialog();
+			// A cancelled dialog leaves the row as it was.
+			if (this.OpenFileDialog1.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
 
 			Button btnTemp;
 			btnTemp = (Button)sender;

@@ -188,6 +188,8 @@ namespace WindowsApplication3.Tests
 				Answer(form, () => ((Button)Row(form.Panel1, 2)).PerformClick(), replacement);
 				Assert.Equal(replacement, Row(form.Panel2, 2).Text);
 				Assert.Equal(Color.Gray, Row(form.Panel2, 2).BackColor);
+				// A cancelled choice leaves its row unchanged.
+				Answer(form, () => ((Button)Row(form.Panel1, 1)).PerformClick(), "Cancel");
 				foreach (int n in new[] { 1, 3 })
 				{
 					Assert.Equal(Path.Combine(dir, FileName(form, n)), Row(form.Panel2, n).Text);
