@@ -391,11 +391,23 @@ namespace WindowsApplication3
 		{
 			// This is set before the dialog opens, so any later click asks for confirmation.
 			bDoneOnce = true;
+			// A cancelled dialog keeps the current listing and its choices.
+			if (this.FolderBrowserDialog1.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
 			// Both panels are emptied before a new folder is listed, so rows from the previous
-			// folder cannot pair with the new ones.
+			// folder cannot pair with the new ones. The old rows are disposed to free their handles.
+			for (int n = this.Panel1.Controls.Count - 1; n >= 0; n--)
+			{
+				this.Panel1.Controls[n].Dispose();
+			}
+			for (int n = this.Panel2.Controls.Count - 1; n >= 0; n--)
+			{
+				this.Panel2.Controls[n].Dispose();
+			}
 			this.Panel1.Controls.Clear();
 			this.Panel2.Controls.Clear();
-			this.FolderBrowserDialog1.ShowDialog();
 			// The chosen path is kept in strReadDir, which GetFiles reads.
 			strReadDir = this.FolderBrowserDialog1.SelectedPath;
 			this.GetFiles();

@@ -148,9 +148,8 @@ namespace WindowsApplication3.Tests
 			string other = NewFolder("old ", "c.txt");
 			using (Form1 form = Open())
 			{
-				// Cancel before any folder was chosen: the empty path is reported and nothing listed.
-				string badPath = Assert.Throws<ArgumentException>(() => new DirectoryInfo("")).Message;
-				Assert.Equal(new[] { badPath }, Answer(form, () => form.Button1.PerformClick(), "Cancel"));
+				// Cancel before any folder was chosen: nothing is said and nothing listed.
+				Assert.Empty(Answer(form, () => form.Button1.PerformClick(), "Cancel"));
 				Assert.Empty(form.Panel1.Controls);
 
 				Assert.StartsWith("All changes will be lost", Answer(form, () => form.Button1.PerformClick(), "Yes", dir).Single());
