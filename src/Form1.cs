@@ -426,7 +426,6 @@ namespace WindowsApplication3
 		public object CreateBoxes()
 		{
 			object CreateBoxesRet = default(object);
-			System.Exception ex;
 			try
 			{
 				// Boxes are named from 0 here but from 1 in GetFiles.
@@ -441,9 +440,8 @@ namespace WindowsApplication3
 					this.Panel1.Controls.Add(this.Txtdynamic);
 				}
 			}
-			catch (System.Exception excep)
+			catch (System.Exception ex)
 			{
-				ex = excep;
 				Interaction.MsgBox(ex.Message);
 			}
 			return CreateBoxesRet;
@@ -452,7 +450,6 @@ namespace WindowsApplication3
 		{
 			object GetValuesRet = default(object);
 			int txtvalue = 0;
-			System.Exception ex;
 
 			try
 			{
@@ -473,9 +470,8 @@ namespace WindowsApplication3
 
 			}
 
-			catch (System.Exception excep)
+			catch (System.Exception ex)
 			{
-				ex = excep;
 				Interaction.MsgBox(ex.Message);
 			}
 			return GetValuesRet;
@@ -494,8 +490,6 @@ namespace WindowsApplication3
 
 
 			//Alter the filter if you want to receive egt files, mp3 or just all
-			System.Exception ex;
-			System.Exception eex;
 
 
 
@@ -574,18 +568,16 @@ namespace WindowsApplication3
 
 						this.Panel1.Controls.Add(btnEdit);
 					}
-					catch (System.Exception excep)
+					catch (System.Exception ex)
 					{
-						ex = excep;
 						Interaction.MsgBox(ex.Message);
 					}
 				}
 
 			}
-			catch (System.Exception excep)
+			catch (System.Exception ex)
 			{
-				eex = excep;
-				Interaction.MsgBox(eex.Message);
+				Interaction.MsgBox(ex.Message);
 			}
 			return null;
 		}
