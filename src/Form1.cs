@@ -425,7 +425,6 @@ namespace WindowsApplication3
 
 		public object CreateBoxes()
 		{
-			object CreateBoxesRet = default(object);
 			try
 			{
 				// Boxes are named from 0 here but from 1 in GetFiles.
@@ -444,11 +443,10 @@ namespace WindowsApplication3
 			{
 				Interaction.MsgBox(ex.Message);
 			}
-			return CreateBoxesRet;
+			return null;
 		}
 		public object GetValues()
 		{
-			object GetValuesRet = default(object);
 			int txtvalue = 0;
 
 			try
@@ -474,16 +472,14 @@ namespace WindowsApplication3
 			{
 				Interaction.MsgBox(ex.Message);
 			}
-			return GetValuesRet;
+			return null;
 		}
 
 
 		public object GetFiles()
 		{
-			object GetFilesRet = default(object);
 			DirectoryInfo Dir;
 			FileInfo[] Files;
-			FileInfo eFile;
 			int FilePosX, FilePosY;
 			string strFileDir;
 			Button btnEdit;
@@ -507,9 +503,8 @@ namespace WindowsApplication3
 				inttxtcnt = 0;
 				this.intcount = 0;
 
-				foreach (FileInfo currentFile in Files)
+				foreach (FileInfo eFile in Files)
 				{
-					eFile = currentFile;
 					inttxtcnt = inttxtcnt + 1;
 					this.intcount = this.intcount + 1;
 					// The per-file try lets one bad entry report its error while the remaining
