@@ -433,7 +433,7 @@ namespace WindowsApplication3
 
 					this.Txtdynamic = new TextBox();
 					this.Txtdynamic.AutoSize = true;
-					this.Txtdynamic.Font = new System.Drawing.Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, Convert.ToByte(0));
+					this.Txtdynamic.Font = new System.Drawing.Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
 					this.Txtdynamic.Name = "txtdynamic_" + intcount + "_mycntrl";
 
 					this.Panel1.Controls.Add(this.Txtdynamic);
@@ -516,11 +516,11 @@ namespace WindowsApplication3
 						FilePosY = FilePosY + 20;
 						this.Txtdynamic = new TextBox();
 						this.Txtdynamic.AutoSize = true;
-						this.Txtdynamic.Font = new System.Drawing.Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, Convert.ToByte(0));
+						this.Txtdynamic.Font = new System.Drawing.Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
 						this.Txtdynamic.Name = "txtdynamic_" + inttxtcnt + "_mycntrl";
 						// The width is a fifth of the form width. For example, at 1000 pixels the
 						// box is 200 wide, the button starts at 225 and is 350 wide.
-						this.Txtdynamic.Width = (int)Math.Round(this.Width / (double)5);
+						this.Txtdynamic.Width = (int)Math.Round(this.Width / 5.0);
 						this.Txtdynamic.Text = eFile.FullName;
 						this.Txtdynamic.BackColor = System.Drawing.Color.Black;
 						this.Txtdynamic.ForeColor = System.Drawing.Color.White;
@@ -531,11 +531,11 @@ namespace WindowsApplication3
 
 						this.txtBoxReplace = new TextBox();
 						this.txtBoxReplace.AutoSize = true;
-						this.txtBoxReplace.Font = new System.Drawing.Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, Convert.ToByte(0));
+						this.txtBoxReplace.Font = new System.Drawing.Font("Verdana", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
 						// This is the same name as the Panel1 box in its row. Names are not unique
 						// across the two panels, so lookups use the tags instead.
 						this.txtBoxReplace.Name = "txtdynamic_" + inttxtcnt + "_mycntrl";
-						this.txtBoxReplace.Width = (int)Math.Round(this.Width / (double)2);
+						this.txtBoxReplace.Width = (int)Math.Round(this.Width / 2.0);
 						// The replacement starts as the original path, so Step 2 skips an unchanged
 						// row.
 						this.txtBoxReplace.Text = eFile.FullName;
@@ -551,7 +551,7 @@ namespace WindowsApplication3
 						btnEdit.Top = FilePosY;
 						btnEdit.Left = this.Txtdynamic.Width + 25;
 						btnEdit.Top = this.Txtdynamic.Top;
-						btnEdit.Width = (int)Math.Round((double)150 + this.Width / (double)5);
+						btnEdit.Width = (int)Math.Round(150 + this.Width / 5.0);
 						btnEdit.TextAlign = ContentAlignment.MiddleLeft;
 
 						btnEdit.TabIndex = inttxtcnt;
@@ -651,7 +651,7 @@ namespace WindowsApplication3
 								// collected as target paths.
 								if (cTxtboxes is TextBox)
 								{
-									arrFiles[i] = cTxtboxes.Text.ToString();
+									arrFiles[i] = cTxtboxes.Text;
 									i = i + 1;
 								}
 							}
@@ -670,9 +670,9 @@ namespace WindowsApplication3
 									// unchanged row still holds its original path and is skipped,
 									// as a file cannot be copied onto itself. The first failing
 									// copy ends the whole loop, so later pairs are left untouched.
-									if (cTxtboxes.Text.ToString() != arrFiles[ii])
+									if (cTxtboxes.Text != arrFiles[ii])
 									{
-										File.Copy(cTxtboxes.Text.ToString(), arrFiles[ii], true);
+										File.Copy(cTxtboxes.Text, arrFiles[ii], true);
 										exchanged = exchanged + 1;
 									}
 									ii = ii + 1;
