@@ -128,13 +128,7 @@ namespace WindowsApplication3
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				if (_Panel1 != null)
-				{
-				}
 				_Panel1 = value;
-				if (_Panel1 != null)
-				{
-				}
 			}
 		}
 
@@ -147,13 +141,7 @@ namespace WindowsApplication3
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				if (_Button2 != null)
-				{
-				}
 				_Button2 = value;
-				if (_Button2 != null)
-				{
-				}
 			}
 		}
 
@@ -187,13 +175,7 @@ namespace WindowsApplication3
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				if (_Panel2 != null)
-				{
-				}
 				_Panel2 = value;
-				if (_Panel2 != null)
-				{
-				}
 			}
 		}
 
@@ -206,13 +188,7 @@ namespace WindowsApplication3
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				if (_OpenFileDialog1 != null)
-				{
-				}
 				_OpenFileDialog1 = value;
-				if (_OpenFileDialog1 != null)
-				{
-				}
 			}
 		}
 
@@ -225,13 +201,7 @@ namespace WindowsApplication3
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				if (_lblFolder != null)
-				{
-				}
 				_lblFolder = value;
-				if (_lblFolder != null)
-				{
-				}
 			}
 		}
 
@@ -355,12 +325,10 @@ namespace WindowsApplication3
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
-			return;
 		}
 
 		private void FolderBrowserDialog1_HelpRequest(object sender, System.EventArgs e)
 		{
-			return;
 		}
 
 		public void Button1_Click(object sender, System.EventArgs e)
